@@ -1835,4 +1835,16 @@ namespace ImageConverter
 
         }
     }
+
+    static class Program
+    {
+        /// <summary>
+        /// エントリポイント
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.Run(new iRepoLinkTool());
+        }
+    }
 }
