@@ -313,7 +313,7 @@ namespace ImageConverter
                 }
 
                 //入力情報からConnection文字列を生成
-                _connectionString = string.Format(CONNECTTION_TEMPLETE, databaseText.Text.Trim(), passwordText.Text.Trim(), hostName.Text.Trim(), portNoText.Text.Trim(), UserIdText.Text.Trim());
+                _connectionString = new NpgsqlConnectionStringBuilder { Database = databaseText.Text.Trim(), Password = passwordText.Text.Trim(), Host = hostName.Text.Trim(), Port = int.Parse(portNoText.Text.Trim()), Username = UserIdText.Text.Trim() }.ConnectionString;
 
                 //接続チェック
                 if (!IsValid())
@@ -348,10 +348,10 @@ namespace ImageConverter
                     builder.AppendLine(string.Format("\"toolversion\":\"{0}\",", System.Reflection.Assembly.GetExecutingAssembly().GetName().Version));
                     builder.AppendLine("\"apiversion\":\"" + apiVersion + "\",");
                     builder.AppendLine("\"database\": {");
-                    builder.AppendLine("\"database\": \"" + databaseText.Text + "\",");
-                    builder.AppendLine("\"host\": \"" + hostName.Text + "\",");
+                    builder.AppendLine("\"database\": " + JsonConvert.ToString(databaseText.Text) + ",");
+                    builder.AppendLine("\"host\": " + JsonConvert.ToString(hostName.Text) + ",");
                     builder.AppendLine("\"port\": " + portNoText.Text + ",");
-                    builder.AppendLine("\"userid\": \"" + UserIdText.Text + "\" ");
+                    builder.AppendLine("\"userid\": " + JsonConvert.ToString(UserIdText.Text) + " ");
                     builder.AppendLine("},");
                     builder.AppendLine("\"data\": {");
                     WriteLog("get mapping index");
@@ -386,7 +386,7 @@ namespace ImageConverter
 
                                 if (column.DataType == typeof(string))
                                 {
-                                    builder.AppendLine(string.Format("\"{0}\": \"{1}\"", column.ColumnName, (indexResult.Rows[0][column.ColumnName] == DBNull.Value) ? "" : indexResult.Rows[0][column.ColumnName]));
+                                    builder.AppendLine(string.Format("\"{0}\": {1}", column.ColumnName, JsonConvert.ToString((indexResult.Rows[0][column.ColumnName] == DBNull.Value) ? "" : indexResult.Rows[0][column.ColumnName])));
 
                                 }
                                 else
@@ -461,7 +461,7 @@ namespace ImageConverter
                 }
 
                 //入力情報からConnection文字列を生成
-                _connectionString = string.Format(CONNECTTION_TEMPLETE, databaseText.Text.Trim(), passwordText.Text.Trim(), hostName.Text.Trim(), portNoText.Text.Trim(),UserIdText.Text.Trim());
+                _connectionString = new NpgsqlConnectionStringBuilder { Database = databaseText.Text.Trim(), Password = passwordText.Text.Trim(), Host = hostName.Text.Trim(), Port = int.Parse(portNoText.Text.Trim()), Username = UserIdText.Text.Trim() }.ConnectionString;
 
                 //接続チェック
                 if (!IsValid())
@@ -917,7 +917,7 @@ namespace ImageConverter
                                     continue;
                                 if (column.DataType == typeof(string))
                                 {
-                                    listBuilder.AppendLine(string.Format("\"{0}\": \"{1}\"", column.ColumnName, (dr[column.ColumnName] == DBNull.Value) ? "" : dr[column.ColumnName]));
+                                    listBuilder.AppendLine(string.Format("\"{0}\": {1}", column.ColumnName, JsonConvert.ToString((dr[column.ColumnName] == DBNull.Value) ? "" : dr[column.ColumnName])));
                                 }
                                 else
                                 {
@@ -996,7 +996,7 @@ namespace ImageConverter
 
                                 if (column.DataType == typeof(string))
                                 {
-                                    listBuilder.AppendLine(string.Format("\"{0}\": \"{1}\"", column.ColumnName, (dr[column.ColumnName] == DBNull.Value) ? "" : dr[column.ColumnName]));
+                                    listBuilder.AppendLine(string.Format("\"{0}\": {1}", column.ColumnName, JsonConvert.ToString((dr[column.ColumnName] == DBNull.Value) ? "" : dr[column.ColumnName])));
 
                                 }
                                 else
@@ -1074,7 +1074,7 @@ namespace ImageConverter
 
                                 if (column.DataType == typeof(string))
                                 {
-                                    listBuilder.AppendLine(string.Format("\"{0}\": \"{1}\"", column.ColumnName, (dr[column.ColumnName] == DBNull.Value) ? "" : dr[column.ColumnName]));
+                                    listBuilder.AppendLine(string.Format("\"{0}\": {1}", column.ColumnName, JsonConvert.ToString((dr[column.ColumnName] == DBNull.Value) ? "" : dr[column.ColumnName])));
 
                                 }
                                 else

@@ -79,7 +79,12 @@ namespace iRepoLinkTool.Tests
         [Fact]
         public void Export_writes_the_mapping_without_its_sys_columns()
         {
+            const string quoted = "\"A\" C:\\dir\nline 2";
             string code = Seed(13);
+            foreach (string target in new[] { "irlk_mapping_index SET mapping_name", "irlk_mapping SET input_key_3", "irlk_extraction_condition SET key_2", "irlk_additional_element SET key_2" })
+            {
+                Db.Run("irlkdb", "UPDATE " + target + " = @p1 WHERE mapping_id = (SELECT mapping_id FROM irlk_mapping_index WHERE mapping_code = @p0)", code, quoted);
+            }
             string file = NewFile();
 
             Assert.Equal(new[] { Question, "正常にエクスポートされました。" }, Export(code, file));
@@ -96,6 +101,10 @@ namespace iRepoLinkTool.Tests
             Assert.Equal(2, (int)json["data"]["extractionCondition"][0]["compare_operators"]);
             Assert.Equal(2, json["data"]["additionalElement"].Count());
             Assert.DoesNotContain("sys_", text);
+            Assert.Equal(quoted, (string)json["data"]["mappingIndex"]["mapping_name"]);
+            Assert.Equal(new[] { quoted, quoted }, json["data"]["mapping"].Select(m => (string)m["input_key_3"]));
+            Assert.Equal(quoted, (string)json["data"]["extractionCondition"][0]["key_2"]);
+            Assert.Equal(new[] { quoted, quoted }, json["data"]["additionalElement"].Select(e => (string)e["key_2"]));
         }
 
         [Theory]
