@@ -52,7 +52,6 @@ namespace ImageConverter
 
         #region 共通変数
         public string _connectionString = string.Empty;
-        private const string CONNECTTION_TEMPLETE = @"User Id={4};Password={1};Host={2};Database={0};Port={3};";
         private string _userName = string.Empty;
 
         public string _installDir = string.Empty;
