@@ -736,7 +736,7 @@ namespace ImageConverter
             }
         }
 
-        private void iRepoWorkflowUpdater_Load(object sender, EventArgs e)
+        private void iRepoLinkTool_Load(object sender, EventArgs e)
         {
             this.txt_dataFoloder.SelectionStart = 0;
         }
@@ -1819,7 +1819,7 @@ namespace ImageConverter
             this.Name = "iRepoLinkTool";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "i-Repo Link Tool";
-            this.Load += new System.EventHandler(this.iRepoWorkflowUpdater_Load);
+            this.Load += new System.EventHandler(this.iRepoLinkTool_Load);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             this.userPanel.ResumeLayout(false);
