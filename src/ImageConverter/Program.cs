@@ -490,7 +490,7 @@ namespace ImageConverter
                     options.Encoder = JavaScriptEncoder.Create(UnicodeRanges.All);
                     options.PropertyNamingPolicy = JsonNamingPolicy.CamelCase;
                     options.WriteIndented = true;
-                    XmlDocument list = JsonConvert.DeserializeXmlNode("{\"root\":" + json.ToString() + "}");
+                    XmlDocument importXml = JsonConvert.DeserializeXmlNode("{\"root\":" + json.ToString() + "}");
                     sr.Close();
 
                     //接続
@@ -502,14 +502,14 @@ namespace ImageConverter
                         //update checck
                         WriteLog("version check");
                         string apiVersion = GetVersion(connection);
-                        if (apiVersion != list.DocumentElement.SelectSingleNode("apiversion")?.InnerText)
+                        if (apiVersion != importXml.DocumentElement.SelectSingleNode("apiversion")?.InnerText)
                         {
-                            WriteLog(API_VERSION_DIFFARENT + "\nimportVer:" + list.DocumentElement.SelectSingleNode("apiversion")?.InnerText + " apiVer:" + apiVersion);
+                            WriteLog(API_VERSION_DIFFARENT + "\nimportVer:" + importXml.DocumentElement.SelectSingleNode("apiversion")?.InnerText + " apiVer:" + apiVersion);
 
-                            MessageBox.Show(API_VERSION_DIFFARENT + "\nimport data file: " + list.DocumentElement.SelectSingleNode("apiversion")?.InnerText + "\nserver : " + apiVersion);
+                            MessageBox.Show(API_VERSION_DIFFARENT + "\nimport data file: " + importXml.DocumentElement.SelectSingleNode("apiversion")?.InnerText + "\nserver : " + apiVersion);
                             return;
                         }
-                        XmlNode data = list.DocumentElement.SelectSingleNode("data");
+                        XmlNode data = importXml.DocumentElement.SelectSingleNode("data");
                         if (data == null)
                         {
                             WriteLog(IMPORT_FILE_INVALID + "\nfile:" + this.txt_dataFoloder.Text);
