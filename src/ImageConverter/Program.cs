@@ -363,15 +363,15 @@ namespace ImageConverter
                             mappingId = indexResult.Rows[0].Field<long>("mapping_id");
                             mappingType = indexResult.Rows[0].Field<long>("mapping_type_id");
                             if (!(
-                                mappingType == (long)13
-                                || mappingType == (long)14
-                                || mappingType == (long)15
-                                || mappingType == (long)18
-                                || mappingType == (long)19
-                                || mappingType == (long)40
-                                || mappingType == (long)41
-                                || mappingType == (long)42
-                                || mappingType == (long)44))
+                                mappingType == 13
+                                || mappingType == 14
+                                || mappingType == 15
+                                || mappingType == 18
+                                || mappingType == 19
+                                || mappingType == 40
+                                || mappingType == 41
+                                || mappingType == 42
+                                || mappingType == 44))
                             {
                                 WriteLog("MappingTypeId Error");
                                 MessageBox.Show(MAPPING_TYPE_ERROR + Environment.NewLine + "【MAPPINGCODE】" + txt_mappingCode.Text.Trim());
@@ -490,7 +490,7 @@ namespace ImageConverter
                     options.Encoder = JavaScriptEncoder.Create(UnicodeRanges.All);
                     options.PropertyNamingPolicy = JsonNamingPolicy.CamelCase;
                     options.WriteIndented = true;
-                    XmlDocument importXml = JsonConvert.DeserializeXmlNode("{\"root\":" + json.ToString() + "}");
+                    XmlDocument importXml = JsonConvert.DeserializeXmlNode("{\"root\":" + json + "}");
                     sr.Close();
 
                     //接続
@@ -550,12 +550,12 @@ namespace ImageConverter
                         int type = int.Parse(mappingIndex.SelectSingleNode("mapping_type_id").InnerText);
                         switch (type)
                         {
-                            case (int)(13):
-                            case (int)(14):
-                            case (int)(18):
-                            case (int)(40):
-                            case (int)(41):
-                            case (int)(42):
+                            case 13:
+                            case 14:
+                            case 18:
+                            case 40:
+                            case 41:
+                            case 42:
                                 if (txt_definitionId.Text.Trim() == "")
                                 {
                                     WriteLog("MappingTypeId Error");
@@ -563,10 +563,10 @@ namespace ImageConverter
                                     return;
                                 }
                                 break;
-                            case (int)(15):
-                            case (int)(19):
-                            case (int)(43):
-                            case (int)(44):                                
+                            case 15:
+                            case 19:
+                            case 43:
+                            case 44:                                
                                 break;
                             default:
                                 WriteLog("MappingTypeId Error");
@@ -612,8 +612,8 @@ namespace ImageConverter
 
                         switch (int.Parse(mappingIndex.SelectSingleNode("mapping_type_id").InnerText))
                         {
-                            case (int)(13):
-                            case (int)(42):
+                            case 13:
+                            case 42:
                                 foreach (XmlNode mItem in mappings)
                                 {
                                     mItem.SelectSingleNode("output_key_1").InnerText = this.txt_definitionId.Text.Trim();
@@ -631,33 +631,33 @@ namespace ImageConverter
                                 }
                                 mappingIndex.SelectSingleNode("input_datasource_id").InnerText = newId.ToString();
                                 break;
-                            case (int)(14):
-                            case (int)(41):
+                            case 14:
+                            case 41:
                                 foreach (XmlNode mItem in mappings)
                                 {
                                     mItem.SelectSingleNode("input_key_2").InnerText = this.txt_definitionId.Text.Trim();
                                 }
                                 mappingIndex.SelectSingleNode("output_datasource_id").InnerText = newId.ToString();
                                 break;
-                            case (int)(15):
-                            case (int)(44):
+                            case 15:
+                            case 44:
                                 mappingIndex.SelectSingleNode("input_datasource_id").InnerText = newId.ToString();
                                 break;
-                            case (int)(18):
-                            case (int)(40):
+                            case 18:
+                            case 40:
                                 foreach (XmlNode mItem in mappings)
                                 {
                                     mItem.SelectSingleNode("output_key_2").InnerText = this.txt_definitionId.Text.Trim();
                                 }
                                 mappingIndex.SelectSingleNode("input_datasource_id").InnerText = newId.ToString();
                                 break;
-                            case (int)(16):
+                            case 16:
                                 break;
-                            case (int)(17):
+                            case 17:
                                 break;
-                            case (int)(19):
+                            case 19:
                                 break;
-                            case (int)(43):
+                            case 43:
                                 break;
                         }
 
@@ -811,7 +811,7 @@ namespace ImageConverter
                     using (DataTable table = new DataTable())
                     {
                         adapter.Fill(table);
-                        return (table.Rows.Count > 0) ? (string)table.Rows[0].Field<string>("com_value") : "";
+                        return (table.Rows.Count > 0) ? table.Rows[0].Field<string>("com_value") : "";
                     }
                 }
             }
