@@ -14,9 +14,6 @@ using Npgsql;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using Newtonsoft.Json;
 using System.Xml;
-using System.Text.Unicode;
-using System.Text.Json;
-using System.Text.Encodings.Web;
 
 namespace ImageConverter
 {
@@ -479,17 +476,12 @@ namespace ImageConverter
                 }
                 userPanel.Enabled = false;
 
-                FileInfo fi = new FileInfo(filePath);
                 //テキストを取得する
                 System.IO.StreamReader sr = new System.IO.StreamReader(filePath, System.Text.Encoding.GetEncoding("UTF-8"));
                 try
                 {
 
                     string json = sr.ReadToEnd();
-                    var options = new JsonSerializerOptions();
-                    options.Encoder = JavaScriptEncoder.Create(UnicodeRanges.All);
-                    options.PropertyNamingPolicy = JsonNamingPolicy.CamelCase;
-                    options.WriteIndented = true;
                     XmlDocument importXml = JsonConvert.DeserializeXmlNode("{\"root\":" + json + "}");
                     sr.Close();
 
