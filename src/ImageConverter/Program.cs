@@ -162,12 +162,9 @@ namespace ImageConverter
         /// <returns></returns>
         private bool IsValid()
         {
-            NpgsqlConnection connection = null;
             try
             {
-                bool result = false;
-                connection = new NpgsqlConnection(_connectionString);
-                using (connection)
+                using (var connection = new NpgsqlConnection(_connectionString))
                 {
                     try
                     {
@@ -181,12 +178,11 @@ namespace ImageConverter
                     catch (Exception)
                     {
                         MessageBox.Show(DB_CONNECT_ERROR1 + Environment.NewLine + DB_CONNECT_ERROR2);
-                        return result;
+                        return false;
                     }
                 }
 
-                result = true;
-                return result;
+                return true;
             }
             catch (Exception ex)
             {
