@@ -827,9 +827,6 @@ namespace ImageConverter
 
             }
 
-            StringBuilder builder = new StringBuilder();
-            builder.Append(string.Join(",", columnList));
-
             using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter())
             {
                 using (NpgsqlCommand command = new NpgsqlCommand())
@@ -837,7 +834,7 @@ namespace ImageConverter
                     command.Connection = connection;
 
                     command.CommandType = CommandType.Text;
-                    command.CommandText = "SELECT " + builder.ToString() + " FROM public.IRLK_MAPPING_INDEX WHERE MAPPING_CODE = @mapping_code";
+                    command.CommandText = "SELECT " + string.Join(",", columnList) + " FROM public.IRLK_MAPPING_INDEX WHERE MAPPING_CODE = @mapping_code";
 
                     command.Parameters.Clear();
                     command.Parameters.AddWithValue("mapping_code", mappingCode ?? string.Empty);
@@ -874,9 +871,6 @@ namespace ImageConverter
 
             }
 
-            StringBuilder columnBuilder = new StringBuilder();
-            columnBuilder.Append(string.Join(",", columnList));
-
             using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter())
             {
                 using (NpgsqlCommand command = new NpgsqlCommand())
@@ -884,7 +878,7 @@ namespace ImageConverter
                     command.Connection = connection;
 
                     command.CommandType = CommandType.Text;
-                    command.CommandText = "SELECT " + columnBuilder.ToString() + " FROM IRLK_MAPPING WHERE MAPPING_ID = '" + mappingId + "'";
+                    command.CommandText = "SELECT " + string.Join(",", columnList) + " FROM IRLK_MAPPING WHERE MAPPING_ID = '" + mappingId + "'";
 
                     command.Parameters.Clear();
 
@@ -949,9 +943,6 @@ namespace ImageConverter
 
             }
 
-            StringBuilder columnBuilder = new StringBuilder();
-            columnBuilder.Append(string.Join(",", columnList));
-
 
             using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter())
             {
@@ -960,7 +951,7 @@ namespace ImageConverter
                     command.Connection = connection;
 
                     command.CommandType = CommandType.Text;
-                    command.CommandText = "SELECT " + columnBuilder.ToString() + " FROM IRLK_EXTRACTION_CONDITION WHERE MAPPING_ID = '" + mappingId + "'";
+                    command.CommandText = "SELECT " + string.Join(",", columnList) + " FROM IRLK_EXTRACTION_CONDITION WHERE MAPPING_ID = '" + mappingId + "'";
 
                     command.Parameters.Clear();
 
@@ -1028,9 +1019,6 @@ namespace ImageConverter
 
             }
 
-            StringBuilder columnBuilder = new StringBuilder();
-            columnBuilder.Append(string.Join(",", columnList));
-
 
 
             using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter())
@@ -1040,7 +1028,7 @@ namespace ImageConverter
                     command.Connection = connection;
 
                     command.CommandType = CommandType.Text;
-                    command.CommandText = "SELECT " + columnBuilder.ToString() + " FROM IRLK_ADDITIONAL_ELEMENT WHERE MAPPING_ID = '" + mappingId + "'";
+                    command.CommandText = "SELECT " + string.Join(",", columnList) + " FROM IRLK_ADDITIONAL_ELEMENT WHERE MAPPING_ID = '" + mappingId + "'";
 
                     command.Parameters.Clear();
 
