@@ -371,7 +371,7 @@ namespace ImageConverter
                                 return;
                             }
                             builder.AppendLine("\"mappingIndex\": {");
-                            foreach (DataColumn column in indexResult.Rows[0].Table.Columns)
+                            foreach (DataColumn column in indexResult.Columns)
                             {
                                 if (IGNORE_COLUMNS.Contains(column.ColumnName))
                                     continue;
