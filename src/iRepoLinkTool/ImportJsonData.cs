@@ -16,7 +16,7 @@ namespace iRepoLinkTool
         /// <summary>Api Version</summary>
         public String apiversion { get; set; }
 
-        public DatabaseItem datavase { get; set; }
+        public DatabaseItem database { get; set; }
 
         public ImportItem data { get; set; }
 
